@@ -1,0 +1,55 @@
+using Microsoft.Win32;
+
+namespace PersianBlue
+{
+    /// <summary>
+    /// Static helpers over the Windows registry; settings live under HKEY_CURRENT_USER, install
+    /// path is read from HKEY_LOCAL_MACHINE.
+    /// </summary>
+    class RegistryEngine
+    {
+        static string Root = "HKEY_CURRENT_USER";
+        static string Root1 = "HKEY_LOCAL_MACHINE";
+
+        static string SubKey = "BelbeRelPersianBlue";
+        static string KeyName = Root + "\\" + SubKey;
+        public static void SetDefaultSetting()
+        {
+            Registry.SetValue(KeyName, "HasSetting", "yes");
+            Registry.SetValue(KeyName, "language", "English");
+        }
+
+        public static string GetLanguageFilePath()
+        {
+            string path = string.Empty;
+
+            string pkey = Root1 + @"\Software\Apps\Belberel PersianBlue";
+            // GetValue returns -10 if the value is missing, so path becomes "-10"; if the key
+            // itself is missing it returns null and ToString throws.
+            path = Microsoft.Win32.Registry.GetValue(pkey, "InstallDir", -10).ToString();
+          
+            return path;
+        }
+
+        public static string GetSetting(string Title)
+        {
+            string LanguageSetting = string.Empty;
+            try
+            {
+                // Failures are swallowed, so callers get an empty string; a missing value yields
+                // "-10".
+                LanguageSetting = Registry.GetValue(KeyName, Title, -10).ToString();
+            }
+            catch
+            {
+            }
+
+            return LanguageSetting;
+        }
+
+        public static void SaveSetting(string Title, string Value)
+        {
+            Registry.SetValue(KeyName, Title, Value);
+        }
+    }
+}
