@@ -15,7 +15,6 @@ namespace PersianBlue {
 	using InTheHand.Net.Bluetooth;
 	using InTheHand.Net.Sockets;
 	using Brecham.Obex;
-	using Brecham.Obex.Objects;
 	using InTheHand.ServiceProcess;
 	using Brecham.Obex.Net.Forms;
 	using Brecham.Obex.Net;	
