@@ -44,7 +44,9 @@ namespace InTheHand.ServiceProcess
 						}
 						controllers[i] = new ServiceController(name, ServiceType.Win32ShareProcess) ;
 						// The handle sits 16 bytes into each entry, so entry 2 starts at byte 48
-						// and has its handle at byte 64.
+						// and has its handle at byte 64. It takes the place of the one the
+						// constructor opened.
+						NativeMethods.CloseHandle(controllers[i].handle) ;
 						controllers[i].handle = (IntPtr)BitConverter.ToInt32(buffer, 24*i+16) ;
 					}
 					return controllers ;
@@ -103,6 +105,7 @@ namespace InTheHand.ServiceProcess
 					// Close clears m_name, so the new value must be assigned after it.
 					Close() ;
 					m_name = value ;
+					GetHandle () ;
 				}
 			}
 		}

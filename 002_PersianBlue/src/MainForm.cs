@@ -875,8 +875,10 @@ namespace PersianBlue {
 		private void StopDefaultOBEXService() {
 			ServiceController OBEXService = new ServiceController("OBX0:");
 			OBEXService.Stop();
-			// This blocks the UI thread, polling once a second until the service reports Stopped.
-			while ((OBEXService.Status != ServiceControllerStatus.Stopped)) {
+			int Waited = 0;
+			// This blocks the UI thread, polling once a second until the service reports Stopped,
+			// for ten seconds at most.
+			while ((OBEXService.Status != ServiceControllerStatus.Stopped) & (Waited++ < 10)) {
 				System.Threading.Thread.Sleep(1000);
 			}
 			OBEXService.Close();
@@ -1000,6 +1002,7 @@ namespace PersianBlue {
 				CancelSendProcess.Visible = true;
 				ObexRequestState state = new ObexRequestState();
 				string MyFileName = SelectedFilesList.Items[CurrentIndex].Text;			
+				try {
 				// Sub-item 3 holds the full path. The list has only three column headers, so this
 				// value is stored but not shown.
 				state.m_FileStream = new FileStream(SelectedFilesList.Items[CurrentIndex].SubItems[3].Text, FileMode.Open, FileAccess.Read);
@@ -1017,7 +1020,6 @@ namespace PersianBlue {
 				else {
 					state.m_Connection.IsConnectedBefore = false;
 				}
-				try {
 					state.m_Connection.Connect();
 					// This is kept for the next file of the run. CurrentIndex > 0 is what makes
 					// DoNextFile reuse it.
@@ -1032,7 +1034,8 @@ namespace PersianBlue {
 					IAsyncResult putResult = state.m_PutCaller.BeginInvoke(state.m_ProgressStream, MyFileName, null, state.m_FileStream.Length, PutCompleteCallback, state);
 				}
 				catch {
-					// On a failed connect the whole run is abandoned and the counters are reset.
+					// On a file that cannot be opened or a failed connect the whole run is abandoned
+					// and the counters are reset.
 					// The remove button stays disabled until the selection changes again.
 					SearchStatusMessage.Text =  LanguageEngine.GetLanguageKeyByIndex(25);
 					state.Dispose();
@@ -1062,15 +1065,16 @@ namespace PersianBlue {
 			MainBlueMenu.Enabled = false;
 			MyProgressStream = state.m_ProgressStream;
 			SendFileTimer.Enabled = true;
-			// The elapsed time restarts for every file, not for the whole queue.
+			// The elapsed time and the speed restart for every file, not for the whole queue.
 			ElapsedSeconds = 0;
+			PreNumber = 0;
 		}
 		
 		/// <summary>
-		/// The order matters here. The current row must be marked with key 27 before CurrentIndex
-		/// is incremented, otherwise the status lands on the next row.
+		/// The order matters here. The current row must be marked with key 27, or key 25 when its
+		/// put failed, before CurrentIndex is incremented, otherwise the status lands on the next row.
 		/// </summary>
-		private void EndSendTimer() {
+		private void EndSendTimer(bool Sent) {
 			SendFileTimer.Enabled = false;
 			GetBlueToothStatus();
 			BlueToothStatusPanel.Enabled = true;
@@ -1079,7 +1083,7 @@ namespace PersianBlue {
 			SearchStatusMessage.Text =  LanguageEngine.GetLanguageKeyByIndex(26);
 			SendPercentageLabel.Text = string.Empty;
 			MyProgressStream = null;
-			SelectedFilesList.Items[CurrentIndex].SubItems[2].Text = LanguageEngine.GetLanguageKeyByIndex(27);
+			SelectedFilesList.Items[CurrentIndex].SubItems[2].Text = LanguageEngine.GetLanguageKeyByIndex(Sent ? 27 : 25);
 			ProcessedJobs++;
 			CurrentIndex++;
 			// This either chains to the next file or, once the queue is exhausted, resets the
@@ -1111,14 +1115,16 @@ namespace PersianBlue {
 			}
 			else
 			{
+				bool Sent = true;
 				try {
 					try {
-						// Any exception from the put is discarded. The finally block still
-						// disposes the state and calls EndSendTimer, which marks the item and
-						// moves on to the next queued file.
+						// A failed put is not marked as sent. The finally block still disposes
+						// the state and calls EndSendTimer, which marks the item and moves on to
+						// the next queued file.
 						state.m_PutCaller.EndInvoke(ar);
 					}
 					catch {
+						Sent = false;
 					}
 
 				}
@@ -1126,7 +1132,7 @@ namespace PersianBlue {
 					// The state is disposed before EndSendTimer because EndSendTimer may call
 					// DoNextFile straight away, which opens a new file stream and connection.
 					state.Dispose();			
-					EndSendTimer();	
+					EndSendTimer(Sent);	
 				}
 			}
 		}
@@ -1243,7 +1249,8 @@ namespace PersianBlue {
 		}
 
 		private void SelectedFilesList_SelectedIndexChanged(object sender, System.EventArgs e) {
-			if (SelectedFilesList.SelectedIndices.Count > 0) {
+			// Rows stay while a queue is sent, which disables Add... until it ends.
+			if ((SelectedFilesList.SelectedIndices.Count > 0) & AddNewFileItems.Enabled) {
 				RemoveSelectedFileItem.Enabled = true;
 			}
 			else {
@@ -1303,16 +1310,18 @@ namespace PersianBlue {
 
 		private void ApplyObexService_Click(object sender, System.EventArgs e) {
 			ServiceController OBEXService = new ServiceController("OBX0:");
+			int Waited = 0;
 			if (WMObexStart.Checked) {
 				OBEXService.Start();
-				// The UI thread blocks until the service reaches the requested state.
-				while ((OBEXService.Status != ServiceControllerStatus.Running)) {
+				// The UI thread blocks until the service reaches the requested state, for ten
+				// seconds at most; the state shown afterwards is the one it reports.
+				while ((OBEXService.Status != ServiceControllerStatus.Running) & (Waited++ < 10)) {
 					System.Threading.Thread.Sleep(1000);
 				}
 			}
 			else {
 				OBEXService.Stop();
-				while ((OBEXService.Status != ServiceControllerStatus.Stopped)) {
+				while ((OBEXService.Status != ServiceControllerStatus.Stopped) & (Waited++ < 10)) {
 					System.Threading.Thread.Sleep(1000);
 				}
 			}
@@ -1394,6 +1403,7 @@ namespace PersianBlue {
 			if (MyFileExplorer.ShowDialog() == DialogResult.OK) {
 				PathBox.Text =  MyFileExplorer.SelectedFilePath;
 			}
+			MyFileExplorer.Dispose();
 		}
 
 		private void RemoveRule_Click(object sender, System.EventArgs e) {

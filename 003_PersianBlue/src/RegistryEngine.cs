@@ -24,9 +24,9 @@ namespace PersianBlue
             string path = string.Empty;
 
             string pkey = Root1 + @"\Software\Apps\Belberel PersianBlue";
-            // GetValue returns -10 if the value is missing, so path becomes "-10"; if the key
-            // itself is missing it returns null and ToString throws.
-            path = Microsoft.Win32.Registry.GetValue(pkey, "InstallDir", -10).ToString();
+            // Without the installer's key or value, the program's own folder is the install folder.
+            object InstallDir = Microsoft.Win32.Registry.GetValue(pkey, "InstallDir", null);
+            path = InstallDir != null ? InstallDir.ToString() : System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
           
             return path;
         }

@@ -40,10 +40,15 @@ namespace PersianBlue.Tests
 			telnet.Start();
 			Assert.Equal(ServiceControllerStatus.Running, telnet.Status);
 
-			// Renaming closes the handle, so the controller no longer reaches a service.
+			// Renaming closes the handle and opens one to the named service.
 			telnet.ServiceName = "HTP0:";
 			Assert.Equal("HTP0:", telnet.ServiceName);
-			Assert.Equal(ServiceControllerStatus.Unknown, telnet.Status);
+			telnet.Stop();
+			Assert.Equal(ServiceControllerStatus.Stopped, new ServiceController("HTP0:").Status);
+			telnet.Start();
+			// Listing closes the handles it opens, so it can be repeated for as long as the program runs.
+			for (int i = 0; i < 30; i++)
+				ServiceController.GetServices();
 			ServiceController obex = new ServiceController("OBX0:");
 			obex.Dispose();
 			Assert.Equal("", obex.ServiceName);

@@ -44,6 +44,9 @@ namespace PersianBlue.Tests
 			Assert.Matches(string.Format(@"^\d+ {0} {1} \d+ {0}$", Key(28), Key(29)), Get<Label>(form, "SendDetail").Text);
 			Assert.StartsWith(Key(32) + ": 0:0:0 - " + Key(33) + ": ", Get<Label>(form, "SearchStatusMessage").Text);
 			Assert.False(Get<MenuItem>(form, "MainBlueMenu").Enabled);
+			// The queue cannot be changed while it is sent.
+			Rows(form).Items[1].Selected = true;
+			Assert.False(Get<Button>(form, "RemoveSelectedFileItem").Enabled);
 			WaitFor(() => Rows(form).Items.Cast<ListViewItem>().All(r => r.SubItems[2].Text == Key(27)));
 			AssertArrived(folder, inbox, "big.bin", "small.bin");
 			Assert.Equal(Key(26), Get<Label>(form, "SearchStatusMessage").Text);
@@ -91,6 +94,28 @@ namespace PersianBlue.Tests
 			Call(form, "SendFileMenu_Click");
 			WaitFor(() => Rows(form).Items[0].SubItems[2].Text == Key(27));
 			AssertArrived(folder, inbox, "late.bin");
+			form.Close();
+		}
+
+		[Fact]
+		public void AFileThatCannotBeReadOrStoredIsNotMarkedSent()
+		{
+			Reset();
+			string inbox = StartDevice();
+			MainForm form = Open();
+			Queue(form, NewFolder("gone.bin", "kept.bin"));
+			File.Delete(Rows(form).Items[0].SubItems[3].Text);
+			Call(form, "SendFileMenu_Click");
+			Assert.Equal(Key(25), Get<Label>(form, "SearchStatusMessage").Text);
+			Assert.True(Get<Button>(form, "AddNewFileItems").Enabled);
+
+			// Without its inbox the phone drops the link at the end of the put.
+			Directory.Delete(inbox);
+			Rows(form).Items[0].Remove();
+			PickDevice();
+			Call(form, "SendFileMenu_Click");
+			WaitFor(() => !Get<Button>(form, "CancelSendProcess").Visible);
+			Assert.Equal(Key(25), Rows(form).Items[0].SubItems[2].Text);
 			form.Close();
 		}
 

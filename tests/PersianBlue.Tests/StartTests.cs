@@ -33,5 +33,22 @@ namespace PersianBlue.Tests
 			Assert.True(logo);
 			Assert.Equal("English,Persian", languages);
 		}
+
+		[Fact]
+		public void WithoutTheInstallersKeyTheProgramsFolderIsTheInstallFolder()
+		{
+			Reset();
+			Registry.LocalMachine.DeleteSubKeyTree(@"Software\Apps\Belberel PersianBlue", false);
+			try
+			{
+				MainForm form = Open();
+				Assert.Equal(File.ReadAllLines(Path.Combine(InstallDir, "English.lng"))[0], form.Text);
+				form.Close();
+			}
+			finally
+			{
+				Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Apps\Belberel PersianBlue", "InstallDir", InstallDir);
+			}
+		}
 	}
 }
