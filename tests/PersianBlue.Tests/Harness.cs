@@ -73,6 +73,14 @@ namespace PersianBlue.Tests
 			owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { owner, EventArgs.Empty });
 		}
 
+		/// <summary>
+		/// The window's title in the language, as its installed .lng file holds it.
+		/// </summary>
+		public static string FirstLine(string language)
+		{
+			return File.ReadAllLines(Path.Combine(InstallDir, language + ".lng"))[0];
+		}
+
 		public static string Key(int index)
 		{
 			return LanguageEngine.GetLanguageKeyByIndex(index);

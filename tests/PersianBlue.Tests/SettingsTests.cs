@@ -1,4 +1,3 @@
-using System.IO;
 using System.Windows.Forms;
 using Xunit;
 using static PersianBlue.Tests.Harness;
@@ -7,11 +6,6 @@ namespace PersianBlue.Tests
 {
 	public class SettingsTests
 	{
-		static string FirstLine(string language)
-		{
-			return File.ReadAllLines(Path.Combine(InstallDir, language + ".lng"))[0];
-		}
-
 		[Fact]
 		public void ApplyStoresTheLanguageAndConfirmForTheNextStart()
 		{

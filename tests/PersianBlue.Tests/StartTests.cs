@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -28,7 +27,7 @@ namespace PersianBlue.Tests
 
 			Assert.Equal("yes", RegistryEngine.GetSetting("HasSetting"));
 			Assert.Equal("English", RegistryEngine.GetSetting("language"));
-			Assert.Equal(File.ReadAllLines(Path.Combine(InstallDir, "English.lng"))[0], title);
+			Assert.Equal(FirstLine("English"), title);
 			Assert.Equal("Contact:+15550100000", contact);
 			Assert.True(logo);
 			Assert.Equal("English,Persian", languages);
@@ -42,7 +41,7 @@ namespace PersianBlue.Tests
 			try
 			{
 				MainForm form = Open();
-				Assert.Equal(File.ReadAllLines(Path.Combine(InstallDir, "English.lng"))[0], form.Text);
+				Assert.Equal(FirstLine("English"), form.Text);
 				form.Close();
 			}
 			finally
