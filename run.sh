@@ -4,9 +4,9 @@
 # $OBEX_INBOX (~/ObexInbox); $OBEX_PORT (9650) is the loopback port it listens on.
 set -e
 here=$(cd "$(dirname "$0")" && pwd)
-out=$here/002_PersianBlue/bin/Debug/net48
+out=$here/PersianBlue/bin/Debug/net48
 device=$here/stubs/ObexDevice/bin/Debug/net48/ObexDevice.exe
-dotnet build -nologo -v q "$here/002_PersianBlue/PersianBlue.csproj" > /dev/null
+dotnet build -nologo -v q "$here/PersianBlue/PersianBlue.csproj" > /dev/null
 dotnet build -nologo -v q "$here/stubs/ObexDevice/ObexDevice.csproj" > /dev/null
 # The install folder, recorded as the Windows Mobile installer records it.
 csharp -e "Microsoft.Win32.Registry.SetValue(@\"HKEY_LOCAL_MACHINE\\Software\\Apps\\Belberel PersianBlue\", \"InstallDir\", \"$out\");"
