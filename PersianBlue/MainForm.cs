@@ -86,7 +86,7 @@ namespace PersianBlue {
 		private DataSet RulesSet = null;
 		private System.ComponentModel.IContainer components = null;
 		private string MyCommandLineARGS = string.Empty;
-		private ProtocolComboBox myCombo = new ProtocolComboBox();
+		private ProtocolComboBox ProtocolCombo = new ProtocolComboBox();
 		
 		private bool IsInArgumentMode = false;
 		private string SelectedFilePathString = string.Empty;
@@ -102,7 +102,7 @@ namespace PersianBlue {
 		private string RemoteBlue = string.Empty;
 		
 		private ReadProgressStream MyProgressStream = null;
-		private long PreNumber = 0;
+		private long PreviousReadLength = 0;
 		private int ElapsedSeconds = 0;
 		
 		public MainForm(string CMLARGS)
@@ -419,7 +419,7 @@ namespace PersianBlue {
 			this.AddNewFileItems.Size = new System.Drawing.Size(72, 20);
 			this.AddNewFileItems.TabIndex = 0;
 			this.AddNewFileItems.Text = "افزودن...";
-			this.AddNewFileItems.Click += new System.EventHandler(this.button1_Click);
+			this.AddNewFileItems.Click += new System.EventHandler(this.AddNewFileItems_Click);
 			// 
 			// SelectedFilesList
 			// 
@@ -897,8 +897,8 @@ namespace PersianBlue {
 				
 			// The protocol combo is never shown. It must still be on the form because DoNextFile
 			// reads its SelectedProtocol for every connection.
-			this.myCombo.Visible = false;
-			this.Controls.Add(this.myCombo);
+			this.ProtocolCombo.Visible = false;
+			this.Controls.Add(this.ProtocolCombo);
 			if (this.MyCommandLineARGS.Length > 0) {
 				if(Directory.Exists(MyCommandLineARGS)) {
 					LoadFilesInFileList(MyCommandLineARGS);
@@ -914,15 +914,15 @@ namespace PersianBlue {
 					DoNextFile();
 				}
 				else if(File.Exists(MyCommandLineARGS)) {
-					ListViewItem TempFile = new ListViewItem();
+					ListViewItem FileItem = new ListViewItem();
 					FileInfo temp = new FileInfo(MyCommandLineARGS);
-					TempFile.Text = temp.Name;
+					FileItem.Text = temp.Name;
 					// Sizes are whole KB, truncated, so a file under 1024 bytes shows "0 Kb".
 					long Length = temp.Length / 1024;
-					TempFile.SubItems.Add(Length.ToString() + " Kb");
-					TempFile.SubItems.Add(LanguageEngine.GetLanguageKeyByIndex(22));
-					TempFile.SubItems.Add(temp.FullName);
-					SelectedFilesList.Items.Add(TempFile);
+					FileItem.SubItems.Add(Length.ToString() + " Kb");
+					FileItem.SubItems.Add(LanguageEngine.GetLanguageKeyByIndex(22));
+					FileItem.SubItems.Add(temp.FullName);
+					SelectedFilesList.Items.Add(FileItem);
 					
 					TotalJobs = SelectedFilesList.Items.Count;
 					CurrentIndex = 0;
@@ -1008,7 +1008,7 @@ namespace PersianBlue {
 				state.m_FileStream = new FileStream(SelectedFilesList.Items[CurrentIndex].SubItems[3].Text, FileMode.Open, FileAccess.Read);
 				state.m_ProgressStream = new ReadProgressStream(state.m_FileStream);
 				state.m_ProgressStream.SetTotalReadLength(state.m_FileStream.Length);
-				state.m_Connection = new GuiObexSessionConnection(this.myCombo.SelectedProtocol, false, this.SearchStatusMessage);
+				state.m_Connection = new GuiObexSessionConnection(this.ProtocolCombo.SelectedProtocol, false, this.SearchStatusMessage);
 				state.m_Connection.ObexBufferSize = 2028;
 				state.m_Connection.MaxSendSize = 2028;
 				// Only the first file of a run connects from scratch. Later files pass the address
@@ -1067,7 +1067,7 @@ namespace PersianBlue {
 			SendFileTimer.Enabled = true;
 			// The elapsed time and the speed restart for every file, not for the whole queue.
 			ElapsedSeconds = 0;
-			PreNumber = 0;
+			PreviousReadLength = 0;
 		}
 		
 		/// <summary>
@@ -1155,9 +1155,9 @@ namespace PersianBlue {
 		/// </summary>
 		private string CreateTimeStap(int Seconds) {
 			int hours = Seconds / 3600;
-			int reminder = Seconds % 3600;
-			int minutes = reminder / 60;
-			int sec = reminder % 60;
+			int remainder = Seconds % 3600;
+			int minutes = remainder / 60;
+			int sec = remainder % 60;
 			return String.Format("{0}:{1}:{2}",hours.ToString(),minutes.ToString(),sec.ToString());
 		}
 
@@ -1168,20 +1168,20 @@ namespace PersianBlue {
 			SendDetail.Text = String.Format("{0} {2} {3} {1} {2}",MyReadLength.ToString(),MyTotalLength.ToString(),LanguageEngine.GetLanguageKeyByIndex(28),LanguageEngine.GetLanguageKeyByIndex(29));
 			// The timer fires every 1000 ms, so the difference in whole KB since the last tick is
 			// read as KB per second. For example, 300 then 420 gives 120.
-			long CurrentSpeed = MyReadLength - PreNumber;
+			long CurrentSpeed = MyReadLength - PreviousReadLength;
 			
 			SendPercentageLabel.Text = String.Format("{2}: {0}% - {3}: {1} {4}",((int)MyProgressStream.ReadPercentage).ToString(),CurrentSpeed.ToString(),LanguageEngine.GetLanguageKeyByIndex(27),LanguageEngine.GetLanguageKeyByIndex(30),LanguageEngine.GetLanguageKeyByIndex(28));
 			SelectedFilesList.Items[CurrentIndex].SubItems[2].Text = ((int)MyProgressStream.ReadPercentage).ToString() + "%";
 			// TotalJobs is zero after a cancel or a failed connect, so this guard prevents a
 			// division by zero. For example, 2 of 5 done gives 40.
 			if (TotalJobs > 0) {
-				int TempNumber = (ProcessedJobs*100)/TotalJobs;
+				int TotalPercentage = (ProcessedJobs*100)/TotalJobs;
 				// The value is clamped to the progress bar's range.
-				if (TempNumber > 100) TempNumber = 100;
-				TotalFileProgressBar.Value = TempNumber;
+				if (TotalPercentage > 100) TotalPercentage = 100;
+				TotalFileProgressBar.Value = TotalPercentage;
 			}
 			SendProgressBar.Value = (int)MyProgressStream.ReadPercentage;
-			PreNumber = MyReadLength;
+			PreviousReadLength = MyReadLength;
 			string TimeStamp = string.Empty;
 			int RemainedSeconds = 0;
 			// A zero or negative speed would divide by zero or give a meaningless time, so key 31
@@ -1199,7 +1199,7 @@ namespace PersianBlue {
 			ElapsedSeconds++;
 		}
 
-		private void button1_Click(object sender, System.EventArgs e) {
+		private void AddNewFileItems_Click(object sender, System.EventArgs e) {
 			string InitalPath = RegistryEngine.GetSetting("lastvisitedfolder");
 			// If the last folder no longer exists, the browser starts from the root.
 			if (!Directory.Exists(InitalPath)) InitalPath = "\\";
@@ -1208,14 +1208,14 @@ namespace PersianBlue {
 			if (MyFileExplorer.ShowDialog() == DialogResult.OK) {
 				if (MyFileExplorer.SelectedFilePath.Length > 0) {
 					if (!MyFileExplorer.SelectedIsFolder) {
-						ListViewItem TempFile = new ListViewItem();
+						ListViewItem FileItem = new ListViewItem();
 						FileInfo temp = new FileInfo(MyFileExplorer.SelectedFilePath);
-						TempFile.Text = temp.Name;
+						FileItem.Text = temp.Name;
 						long Length = temp.Length / 1024;
-						TempFile.SubItems.Add(Length.ToString() + " Kb");
-						TempFile.SubItems.Add(LanguageEngine.GetLanguageKeyByIndex(22));
-						TempFile.SubItems.Add(temp.FullName);
-						SelectedFilesList.Items.Add(TempFile);
+						FileItem.SubItems.Add(Length.ToString() + " Kb");
+						FileItem.SubItems.Add(LanguageEngine.GetLanguageKeyByIndex(22));
+						FileItem.SubItems.Add(temp.FullName);
+						SelectedFilesList.Items.Add(FileItem);
 					}
 					else {
 						LoadFilesInFileList(MyFileExplorer.SelectedFilePath);
@@ -1233,14 +1233,14 @@ namespace PersianBlue {
 			try {
 				string[] AllFiles= Directory.GetFiles(FolderPath);
 				foreach (string FilePath in AllFiles) {
-					ListViewItem TempFile = new ListViewItem();
+					ListViewItem FileItem = new ListViewItem();
 					FileInfo temp = new FileInfo(FilePath);
-					TempFile.Text = temp.Name;
+					FileItem.Text = temp.Name;
 					long Length = temp.Length / 1024;
-					TempFile.SubItems.Add(Length.ToString() + " Kb");
-					TempFile.SubItems.Add( LanguageEngine.GetLanguageKeyByIndex(22));
-					TempFile.SubItems.Add(temp.FullName);
-					SelectedFilesList.Items.Add(TempFile);
+					FileItem.SubItems.Add(Length.ToString() + " Kb");
+					FileItem.SubItems.Add( LanguageEngine.GetLanguageKeyByIndex(22));
+					FileItem.SubItems.Add(temp.FullName);
+					SelectedFilesList.Items.Add(FileItem);
 				}
 			}
 			catch (Exception ex) {

@@ -9,7 +9,7 @@ namespace PersianBlue
     class RegistryEngine
     {
         static string Root = "HKEY_CURRENT_USER";
-        static string Root1 = "HKEY_LOCAL_MACHINE";
+        static string MachineRoot = "HKEY_LOCAL_MACHINE";
 
         static string SubKey = "BelbeRelPersianBlue";
         static string KeyName = Root + "\\" + SubKey;
@@ -23,7 +23,7 @@ namespace PersianBlue
         {
             string path = string.Empty;
 
-            string pkey = Root1 + @"\Software\Apps\Belberel PersianBlue";
+            string pkey = MachineRoot + @"\Software\Apps\Belberel PersianBlue";
             // Without the installer's key or value, the program's own folder is the install folder.
             object InstallDir = Microsoft.Win32.Registry.GetValue(pkey, "InstallDir", null);
             path = InstallDir != null ? InstallDir.ToString() : System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
@@ -33,18 +33,18 @@ namespace PersianBlue
 
         public static string GetSetting(string Title)
         {
-            string LanguageSetting = string.Empty;
+            string Value = string.Empty;
             try
             {
                 // Failures are swallowed, so callers get an empty string; a missing value yields
                 // "-10".
-                LanguageSetting = Registry.GetValue(KeyName, Title, -10).ToString();
+                Value = Registry.GetValue(KeyName, Title, -10).ToString();
             }
             catch
             {
             }
 
-            return LanguageSetting;
+            return Value;
         }
 
         public static void SaveSetting(string Title, string Value)

@@ -23,7 +23,7 @@ namespace PersianBlue.Tests
 			string openedAt = null;
 
 			OnDialog(f => f is FileExplorer, f => { openedAt = ((FileExplorer)f).CurrentPath; Explore((FileExplorer)f, "a.bin", "ChooseButton_Click"); });
-			Call(form, "button1_Click");
+			Call(form, "AddNewFileItems_Click");
 			Assert.Equal(folder, openedAt);
 			ListViewItem row = queue.Items[0];
 			Assert.Equal(new[] { "a.bin", "2 Kb", Key(22), Path.Combine(folder, "a.bin") }, row.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
@@ -34,9 +34,9 @@ namespace PersianBlue.Tests
 				Explore((FileExplorer)f, "[sub]", "OpenButton_Click");
 				Explore((FileExplorer)f, "c.txt", "ChooseButton_Click");
 			});
-			Call(form, "button1_Click");
+			Call(form, "AddNewFileItems_Click");
 			OnDialog(f => f is FileExplorer, f => { openedAt = ((FileExplorer)f).CurrentPath; Explore((FileExplorer)f, "..", "OpenButton_Click"); Explore((FileExplorer)f, "[sub]", "ChooseButton_Click"); });
-			Call(form, "button1_Click");
+			Call(form, "AddNewFileItems_Click");
 			Assert.Equal(Path.Combine(folder, "sub"), openedAt);
 			Assert.Equal(new[] { "a.bin", "c.txt", "c.txt", "d.txt" }, queue.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(n => n));
 
