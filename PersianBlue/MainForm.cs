@@ -3,14 +3,10 @@ namespace PersianBlue {
 	using System.Drawing;
 	using System.ComponentModel;
 	using System.Windows.Forms;
-	using System.Security.Policy;
 	using System.IO;
 	using System.Diagnostics;
 	using System.Net.Sockets;
 	using System.Data;
-	using System.Data.SqlClient;
-	using System.Net.NetworkInformation;
-	using System.Net.Mail;
 	using InTheHand.Net;
 	using InTheHand.Net.Bluetooth;
 	using InTheHand.Net.Sockets;
@@ -1024,14 +1020,13 @@ namespace PersianBlue {
 					// This is kept for the next file of the run. CurrentIndex > 0 is what makes
 					// DoNextFile reuse it.
 					RemoteBlue = state.m_Connection.RemoteBlueAddress;
-					Stream MyPeerStream = state.m_Connection.PeerStream;						
 					ObexClientSession Session = state.m_Connection.ObexClientSession;
 					StartSendTimer(state);
 					state.m_PutCaller = new PutFromNtiCaller(new delegatePutFromNtiCaller(Session.PutFrom));
 					AsyncCallback PutCompleteCallback = new AsyncCallback(PutComplete);
 					// The put runs asynchronously and this method returns at once. Progress is
 					// read by SendFileTimer_Tick, and PutComplete drives the next file.
-					IAsyncResult putResult = state.m_PutCaller.BeginInvoke(state.m_ProgressStream, MyFileName, null, state.m_FileStream.Length, PutCompleteCallback, state);
+					state.m_PutCaller.BeginInvoke(state.m_ProgressStream, MyFileName, null, state.m_FileStream.Length, PutCompleteCallback, state);
 				}
 				catch {
 					// On a file that cannot be opened or a failed connect the whole run is abandoned
@@ -1150,7 +1145,7 @@ namespace PersianBlue {
 		}
 		
 		/// <summary>
-		/// The parts are not zero-padded. For example, 3725 seconds gives 1 hour, 62 seconds left
+		/// The parts are not zero-padded. For example, 3725 seconds gives 1 hour, 125 seconds left
 		/// over → "1:2:5".
 		/// </summary>
 		private string CreateTimeStap(int Seconds) {

@@ -21,14 +21,10 @@ namespace PersianBlue
 
         public static string GetLanguageFilePath()
         {
-            string path = string.Empty;
-
             string pkey = MachineRoot + @"\Software\Apps\Belberel PersianBlue";
             // Without the installer's key or value, the program's own folder is the install folder.
             object InstallDir = Microsoft.Win32.Registry.GetValue(pkey, "InstallDir", null);
-            path = InstallDir != null ? InstallDir.ToString() : System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-          
-            return path;
+            return InstallDir != null ? InstallDir.ToString() : System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
         }
 
         public static string GetSetting(string Title)
