@@ -871,13 +871,19 @@ namespace PersianBlue {
 		private void StopDefaultOBEXService() {
 			ServiceController OBEXService = new ServiceController("OBX0:");
 			OBEXService.Stop();
+			WaitForOBEXService(OBEXService, ServiceControllerStatus.Stopped);
+			OBEXService.Close();
+		}
+
+		/// <summary>
+		/// This blocks the UI thread, polling once a second until the service reports Wanted, for
+		/// ten seconds at most; the caller then reads whatever state the service reports.
+		/// </summary>
+		private void WaitForOBEXService(ServiceController OBEXService, ServiceControllerStatus Wanted) {
 			int Waited = 0;
-			// This blocks the UI thread, polling once a second until the service reports Stopped,
-			// for ten seconds at most.
-			while ((OBEXService.Status != ServiceControllerStatus.Stopped) & (Waited++ < 10)) {
+			while ((OBEXService.Status != Wanted) & (Waited++ < 10)) {
 				System.Threading.Thread.Sleep(1000);
 			}
-			OBEXService.Close();
 		}
 
 		private void MainForm_Load(object sender, System.EventArgs e) {
@@ -1305,20 +1311,13 @@ namespace PersianBlue {
 
 		private void ApplyObexService_Click(object sender, System.EventArgs e) {
 			ServiceController OBEXService = new ServiceController("OBX0:");
-			int Waited = 0;
 			if (WMObexStart.Checked) {
 				OBEXService.Start();
-				// The UI thread blocks until the service reaches the requested state, for ten
-				// seconds at most; the state shown afterwards is the one it reports.
-				while ((OBEXService.Status != ServiceControllerStatus.Running) & (Waited++ < 10)) {
-					System.Threading.Thread.Sleep(1000);
-				}
+				WaitForOBEXService(OBEXService, ServiceControllerStatus.Running);
 			}
 			else {
 				OBEXService.Stop();
-				while ((OBEXService.Status != ServiceControllerStatus.Stopped) & (Waited++ < 10)) {
-					System.Threading.Thread.Sleep(1000);
-				}
+				WaitForOBEXService(OBEXService, ServiceControllerStatus.Stopped);
 			}
 			OBEXService.Close();
 			GetOBEXServiceState();
