@@ -105,6 +105,9 @@ namespace PersianBlue {
 		{
 			InitializeComponent();
 			MyCommandLineARGS = CMLARGS;
+			// The window must exist before MainForm_Load starts a command-line send, so that
+			// InvokeRequired sends PutComplete from the put's thread back to this one.
+			CreateHandle();
 		}
 
 		/// <summary>
